@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ButtonRateMeWin8 : MonoBehaviour {
+    private void Update() {
+        if (MouseUtils.CheckClick(gameObject)) {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ConfirmPanel : MonoBehaviour {
+    void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
