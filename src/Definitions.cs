@@ -15,7 +15,8 @@ public enum PowerType {
 	Electricity,
 	Earth,
 	Neutral,
-	None
+	None,
+	Light
 };
 
 public enum CinematicBlocAction {

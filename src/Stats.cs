@@ -242,8 +242,8 @@ public class Stats : MonoBehaviour {
 	
 	public static void SpendRunes(int amount)
 	{
-		// Amount is added as it stands, so callers pass a negative value to spend.
-		Instance.mRuneCount += amount;
+		// Takes the amount off the count, so callers pass the price as it is.
+		Instance.mRuneCount -= amount;
 		PlayerPrefs.SetInt("RuneCount", Instance.mRuneCount);
 	}
 	
