@@ -211,7 +211,7 @@ public class JobTests
 
 		string log = Play.Output(() =>
 		{
-			while (EnnemyBoss.GlobalList.Count > 0)
+			for (int tries = 0; tries < 10 && EnnemyBoss.GlobalList.Count > 0; tries++)
 			{
 				Play.WaitFor(() => EnnemyBoss.GlobalList.Count == 0 || Ennemy.GlobalList.Any(e => e.IsLiving && !e.IsSentBack && e.transform.position.z < 8));
 				if (EnnemyBoss.GlobalList.Count > 0)
