@@ -60,7 +60,8 @@ public class LookCamera : MonoBehaviour
 	{
 		if (mSprite != null)
 			mSprite.StepAnim(Time.deltaTime);
-		if (Camera.main != null)
-			transform.rotation = Camera.main.transform.rotation;
+		Camera cam = Camera.main;
+		if (cam != null)
+			transform.rotation = cam.transform.rotation;
 	}
 }
