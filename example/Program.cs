@@ -1,6 +1,6 @@
 // The example host: does the engine player's part. It builds the level, runs frames of 1/30 s on a
-// 1280x720 screen and reads one command a line: tap NAME, key KEY, wait SECONDS, pause, resume,
-// show NAME, quit. After each command it prints one status line.
+// 1280x720 screen and reads one command a line: tap NAME, touch NAME, key KEY, wait SECONDS, pause,
+// resume, show NAME, quit. After each command it prints one status line.
 using System;
 using System.Linq;
 using System.Threading;
@@ -32,10 +32,15 @@ while ((line = Console.ReadLine()) != null)
 		break;
 	else if (words[0] == "" || words[0].StartsWith("#"))
 		continue;
-	else if ((words[0] == "tap" || words[0] == "show") && go == null)
+	else if ((words[0] == "tap" || words[0] == "touch" || words[0] == "show") && go == null)
 		Console.WriteLine("no live object named " + arg);
 	else if (words[0] == "tap")
 		Frame(Camera.main.WorldToScreenPoint(go.transform.position), KeyCode.Mouse0);
+	else if (words[0] == "touch")
+	{
+		loaded = false;
+		Engine.Touch(FrameTime, Camera.main.WorldToScreenPoint(go.transform.position));
+	}
 	else if (words[0] == "show")
 		Show(go);
 	else if (words[0] == "key" && Enum.TryParse(arg, out key))

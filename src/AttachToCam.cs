@@ -18,7 +18,8 @@ public class AttachToCam : MonoBehaviour
         if (Camera.main != mOldCam)
         {
             mOldCam = Camera.main;
-            mOffestPos = transform.position - Camera.main.transform.position;
+            if (mOldCam != null)
+                mOffestPos = transform.position - Camera.main.transform.position;
         }
         else if (mOldCam != null)
         {

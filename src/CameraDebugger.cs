@@ -21,7 +21,7 @@ public class CameraDebugger : MonoBehaviour {
         float width = ScreenW == 0 ? Screen.width : ScreenW;
         float height = ScreenH == 0 ? Screen.height : ScreenH;
 
-        float halfFOV = Mathf.Atan(cam.fieldOfView * Mathf.Deg2Rad * 0.5f) * 1.045f;
+        float halfFOV = Mathf.Tan(cam.fieldOfView * Mathf.Deg2Rad * 0.5f) * 1.045f;
         float aspect = halfFOV * width / height;
 
         Transform t = cam.transform;

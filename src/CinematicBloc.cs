@@ -131,9 +131,10 @@ public class CinematicBloc
 			}
 		}
 
-		// Continuous actions apply only while time2 is inside [StartTime, StartTime + Duration). A
-		// zero Duration never applies.
-		if (time2 >= StartTime && time2 < StartTime + Duration)
+		// Continuous actions apply while the step from time1 to time2 reaches into [StartTime,
+		// StartTime + Duration); the step that passes the end is clamped to it. A zero Duration never
+		// applies.
+		if (time2 >= StartTime && time1 < StartTime + Duration && Duration > 0)
 		{
             if(time2 > StartTime+Duration)
             {

@@ -190,7 +190,7 @@ public class DeadGs : GameState {
 
         if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
             || Input.GetKeyDown(KeyCode.Mouse0)) {
-            Vector3 pos = Vector3.zero;
+            Vector3 pos = Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Vector3.zero;
             if(Input.GetKeyDown(KeyCode.Mouse0)) {
                 pos.x = Input.mousePosition.x;
                 pos.y = Input.mousePosition.y;

@@ -20,6 +20,7 @@ public class DistanceBlock : MonoBehaviour {
     float mTimeToNext = 0;
     float mTimeToDestroyHide = 0;
     float mTimeToDespawn = 0;
+    bool mLandscapeStarted = false;
 
     void Start() {
         List<GameObject> seqs = new List<GameObject>();
@@ -35,7 +36,8 @@ public class DistanceBlock : MonoBehaviour {
     }
 
     void HandleLandscape() {
-        if(mTimeToNext <= 0 && mTimeToDestroyHide <= 0) {
+        if(!mLandscapeStarted && mTimeToNext <= 0 && mTimeToDestroyHide <= 0) {
+            mLandscapeStarted = true;
             mTimeToNext = HideScreenDelayIn;
             if(HideScreen != null) {
                 if(mHideScreen != null)
@@ -55,13 +57,13 @@ public class DistanceBlock : MonoBehaviour {
                 mTimeToDestroyHide = HideScreenDelayOut;
                 Ennemy.KillAll();
             }
+        }
 
-            if(mTimeToDestroyHide > 0) {
-                mTimeToDestroyHide -= Time.deltaTime;
-                if(mTimeToDestroyHide <= 0 && mHideScreen != null) {
-                    Destroy(mHideScreen);
-                    mHideScreen = null;
-                }
+        if(mTimeToDestroyHide > 0) {
+            mTimeToDestroyHide -= Time.deltaTime;
+            if(mTimeToDestroyHide <= 0 && mHideScreen != null) {
+                Destroy(mHideScreen);
+                mHideScreen = null;
             }
         }
     }

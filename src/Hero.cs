@@ -441,7 +441,7 @@ public class Hero : MonoBehaviour
 			// get touch position
 			if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetKeyDown(KeyCode.Mouse0))
 			{
-				Vector3 touchPosition = Vector3.zero;
+				Vector3 touchPosition = Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Vector3.zero;
 				if (Input.GetKeyDown(KeyCode.Mouse0))
 				{
 					touchPosition.x = Input.mousePosition.x;

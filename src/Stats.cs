@@ -654,7 +654,9 @@ public class Stats : MonoBehaviour {
 		LevelBonusLife = 0;
 		
 		mPaused = false;
+		mFreezeDistance = false;
 		mWinGame = false;
+		FuzzyMove.ForcePos(-1);
 		
 		Instance = null;
 	}

@@ -53,7 +53,7 @@ public class JobTests
 		Assert.Equal("Element_BigSword_Fire", Play.Get<LookCamera>("SpriteElement").SpriteSheet);
 
 		Play.Wait(0.5f);
-		Play.Tap("PlaneElectricity");
+		Play.Touch("PlaneElectricity");
 		Assert.Equal(3, Stats.RuneCount);
 		Assert.Equal(2, Stats.EnnemyHitCount);
 		Assert.Equal(3, Stats.HitCount);
@@ -157,9 +157,13 @@ public class JobTests
 	public void ADistanceBlockBringsItsLandscapeAndWavesInItsRangeAndClearsThemAfter()
 	{
 		Play.NewLevel();
-		Play.Wait(1);
+		Play.Wait(0.5f);
 		Assert.NotNull(GameObject.Find("HideScreen(Clone)"));
-		Assert.NotNull(GameObject.Find("Landscape(Clone)"));
+		GameObject landscape = GameObject.Find("Landscape(Clone)");
+		Assert.NotNull(landscape);
+		Play.Wait(1);
+		Assert.Null(GameObject.Find("HideScreen(Clone)"));
+		Assert.Same(landscape, GameObject.Find("Landscape(Clone)"));
 		Assert.Equal(new Color(0.8f, 0.7f, 0.6f), RenderSettings.ambientLight);
 		Play.WaitFor(() => Ennemy.GlobalList.Count > 0);
 
@@ -194,7 +198,10 @@ public class JobTests
 
 		Play.Wait(4);
 		Assert.False(banner.GetComponent<Renderer>().enabled);
-		Assert.InRange(banner.localScale.x, 1.9f, 2);
+		Assert.Equal(2, banner.localScale.x, 3);
+		Assert.Equal(50, banner.localPosition.x, 3);
+		Assert.Equal(150, banner.localPosition.y, 3);
+		Assert.Equal(20, banner.localPosition.z, 3);
 		Assert.Equal(3, Ennemy.GlobalList.Count);
 		Assert.Single(Bonus.GlobalList);
 	}
@@ -222,6 +229,16 @@ public class JobTests
 		Assert.Contains("Boss HP :0", log);
 		Assert.False(Stats.DistanceFreezed);
 		Assert.True(Stats.LifePoints > 0);
+
+		// A reload in a boss fight releases the distance and the wobble.
+		Play.NewLevel();
+		Play.Tap("DebugTp2000");
+		Play.WaitFor(() => EnnemyBoss.GlobalList.Count > 0);
+		Play.Reload();
+		Play.Wait(1);
+		Assert.False(Stats.DistanceFreezed);
+		Assert.True(Stats.Distance > 0);
+		Assert.NotEqual(new Vector3(0, 0, -100), Camera.main.transform.position);
 	}
 
 	[Fact]
@@ -256,7 +273,7 @@ public class JobTests
 		Assert.Equal("Range 120 %", Play.Text("TXT_Power_Info"));
 		Assert.StartsWith("Your run : ", Play.Text("LastRunDistance"));
 
-		Play.Tap("BonusRangeButton");
+		Play.Touch("BonusRangeButton");
 		Assert.Equal(50, Stats.RuneCount);
 		Assert.Equal(50, PlayerPrefs.GetInt("RuneCount"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelBonusRange"));

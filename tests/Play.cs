@@ -24,8 +24,6 @@ static class Play
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Stats.MusicSeek = 0;
-		Stats.UnfreezeDistance();
-		FuzzyMove.ForcePos(-1);
 		SbSocial.SignedIn = true;
 		Engine.LevelBuilder = Level.Build;
 		Level.Build(0);
@@ -67,6 +65,12 @@ static class Play
 		GameObject go = GameObject.Find(name);
 		Assert.NotNull(go);
 		Engine.Step(Frame, Camera.main.WorldToScreenPoint(go.transform.position), KeyCode.Mouse0);
+	}
+
+	/// <summary>A finger on that live object for one frame, with no mouse.</summary>
+	public static void Touch(string name)
+	{
+		Engine.Touch(Frame, Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position));
 	}
 
 	public static void Key(KeyCode key) { Engine.Step(Frame, Vector3.zero, key); }

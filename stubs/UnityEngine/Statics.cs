@@ -29,12 +29,12 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	/// <summary>The host clicks and presses keys, a frame at a time; it doesn't touch.</summary>
+	/// <summary>The host clicks, touches and presses keys, a frame at a time.</summary>
 	public static class Input
 	{
 		internal static HashSet<KeyCode> sKeys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; internal set; }
-		public static Touch[] touches { get { return new Touch[0]; } }
+		public static Touch[] touches { get; internal set; } = new Touch[0];
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return sKeys.Contains(key); }
