@@ -36,7 +36,7 @@ public class DistanceBlock : MonoBehaviour {
     }
 
     void HandleLandscape() {
-        if(!mLandscapeStarted && mTimeToNext <= 0 && mTimeToDestroyHide <= 0) {
+        if(!mLandscapeStarted) {
             mLandscapeStarted = true;
             mTimeToNext = HideScreenDelayIn;
             if(HideScreen != null) {
