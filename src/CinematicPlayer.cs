@@ -36,11 +36,11 @@ public class CinematicPlayer : MonoBehaviour
 			if (Cinematic.Blocs == null)
 				return 0;
 			
-			int lIndex = Cinematic.Blocs.Length;
-			if (lIndex == 0)
+			int lCount = Cinematic.Blocs.Length;
+			if (lCount == 0)
 				return 0;
 			
-			CinematicBloc lLastBlock = Cinematic.Blocs[lIndex - 1];
+			CinematicBloc lLastBlock = Cinematic.Blocs[lCount - 1];
 			return lLastBlock.StartTime + lLastBlock.Duration;
 		}
 	}

@@ -113,11 +113,11 @@ public class Hero : MonoBehaviour
 		}
 		foreach (var sprite in mSprites)
 		{
-			var subAnimSprite = sprite.FindAnim(anim.name);
-			if (subAnimSprite != null)
+			var subAnim = sprite.FindAnim(anim.name);
+			if (subAnim != null)
 			{
 				sprite.hidden = false;
-				sprite.PlayOrContinueAnim(subAnimSprite);
+				sprite.PlayOrContinueAnim(subAnim);
 			}
 			else
 			{
@@ -137,11 +137,11 @@ public class Hero : MonoBehaviour
 		}
 		foreach (var sprite in mSprites)
 		{
-			var subAnimSprite = sprite.FindAnim(anim.name);
-			if (subAnimSprite != null)
+			var subAnim = sprite.FindAnim(anim.name);
+			if (subAnim != null)
 			{
 				sprite.hidden = false;
-				sprite.PlayAnim(subAnimSprite);			
+				sprite.PlayAnim(subAnim);			
 			}
 			else
 			{

@@ -227,17 +227,17 @@ public class Stats : MonoBehaviour {
 	public static void DrawQuad(Transform transform)
 	{
 		// The quad lies in the YZ plane, so Y scale sets height and Z scale sets width.
-		float right = -transform.lossyScale.y * 0.5f;
-		float left = -transform.lossyScale.z * 0.5f;
+		float bottom = -transform.lossyScale.y * 0.5f;
+		float back = -transform.lossyScale.z * 0.5f;
 		Vector3 pos = transform.position;
 		
 		Gizmos.color = Color.white;
-		Gizmos.DrawLine(pos + new Vector3(0, right, -left), pos + new Vector3(0, right, left));
-		Gizmos.DrawLine (pos + new Vector3(0, right, left), pos + new Vector3(0, -right, left));
-		Gizmos.DrawLine (pos + new Vector3(0, -right, left), pos + new Vector3(0, -right, -left));
-		Gizmos.DrawLine (pos + new Vector3(0, -right, -left), pos + new Vector3(0, right, -left));
+		Gizmos.DrawLine(pos + new Vector3(0, bottom, -back), pos + new Vector3(0, bottom, back));
+		Gizmos.DrawLine (pos + new Vector3(0, bottom, back), pos + new Vector3(0, -bottom, back));
+		Gizmos.DrawLine (pos + new Vector3(0, -bottom, back), pos + new Vector3(0, -bottom, -back));
+		Gizmos.DrawLine (pos + new Vector3(0, -bottom, -back), pos + new Vector3(0, bottom, -back));
 		Gizmos.color = Color.gray;
-		Gizmos.DrawLine (pos + new Vector3(0, -right, 0), pos + new Vector3(0, right, 0));
+		Gizmos.DrawLine (pos + new Vector3(0, -bottom, 0), pos + new Vector3(0, bottom, 0));
 	}
 	
 	public static void SpendRunes(int amount)
@@ -447,7 +447,7 @@ public class Stats : MonoBehaviour {
 		Instance.mDistance = d;
 	}
 	
-	public static void ResetAllProcesssionAndStats()
+	public static void ResetAllProgressionAndStats()
 	{
 		PlayerPrefs.SetInt("LevelBonusDistance", 0);
 		PlayerPrefs.SetInt("LevelBonusRange", 0);
@@ -468,7 +468,7 @@ public class Stats : MonoBehaviour {
 	{
 		// Read before the reset because the reset sets the lifetime total to zero.
 		int totalrunes = TotalGainRuneCount;
-		ResetAllProcesssionAndStats();
+		ResetAllProgressionAndStats();
 		// Refunds everything ever earned as spendable runes, and counts it again in the total.
 		GainRunes(totalrunes);
 	}
