@@ -13,7 +13,7 @@ public class AdaptToScreenRatio : MonoBehaviour
     {
         get
         {
-            float f = (float)Screen.width / (float)Screen.height;
+            float f = (float)Screen.width / Screen.height;
             f = (f - 1024f / 768f);
             f /= 0.5271318f;
             return f;

@@ -29,7 +29,7 @@ public class DistanceBlock : MonoBehaviour {
             if(seq.activeSelf) {
                 CinematicPlayer cp = seq.GetComponent<CinematicPlayer>();
                 if(cp != null && cp.enabled)
-                    seqs.Add(transform.GetChild(i).gameObject); // Add if cinematic activated
+                    seqs.Add(seq); // Add if cinematic activated
             }
         }
         Sequences = seqs.ToArray();

@@ -92,7 +92,7 @@ public class Ennemy : MonoBehaviour {
         mSprite = GetComponent<LookCamera>().Sprite;
         UVAnimation anim = mSprite.FindAnim("run");
         if(anim != null) {
-            mSprite.FindAnim("run").loopCycles = -1;
+            anim.loopCycles = -1;
             mSprite.PlayOrContinueAnim("run");
         }
         GlobalList.Add(this);

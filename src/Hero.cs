@@ -403,7 +403,7 @@ public class Hero : MonoBehaviour
 			Stats.Move(Speed * Time.deltaTime * Stats.GlobalSpeedFactor);
 		}
 		
-		int anim_count = 5;
+		int anim_count = mHitAnims.Length;
 		int maxConsecutiveHits = Stats.GetCurrentMaxConsecutiveHits();
 
 		float zoff = -0.5f * transform.localScale.z;

@@ -434,8 +434,7 @@ public class Stats : MonoBehaviour {
 	
 	public static void ResetComboHit()
 	{
-		var old = Instance.mEnnemyConsecutivePerfectCount;
-		if (old > 0)
+		if (Instance.mEnnemyConsecutivePerfectCount > 0)
 		{
 			Instance.mEnnemyConsecutivePerfectCount = 0;
 		}
@@ -477,7 +476,7 @@ public class Stats : MonoBehaviour {
 	{
 		Instance.mLifePoints = Instance.mLifePoints + amount;
 		if (Instance.mLifePoints > Instance.mLifePointsMax)
-			Instance.mLifePoints = (float)(Instance.mLifePointsMax);
+			Instance.mLifePoints = Instance.mLifePointsMax;
 	}
 	
 	public static void EmptyHorsePoints()

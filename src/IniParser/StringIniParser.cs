@@ -60,8 +60,7 @@ namespace IniParser
 
                     // StreamWriter writes UTF-8 by default, so decoding the whole buffer as UTF-8
                     // round-trips the text.
-                    string result = Encoding.UTF8.GetString(ms.ToArray(), 0, (int)ms.Length);
-                    return result;
+                    return Encoding.UTF8.GetString(ms.ToArray(), 0, (int)ms.Length);
                 }
             }
         }
