@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on.
+/// The rules that the game's features rest on.
 /// </summary>
 public class RuleTests
 {

@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a game job, through the example's level and the scripts as the game joins them.
+/// One test for each thing the game does, through the example's level and the scripts as the game joins them.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	[Fact]
 	public void RunStartsWithTheHudAndTheDistanceGrowsFasterAsItGrows()
