@@ -12,7 +12,6 @@ public class SpriteSheetCs : MonoBehaviour {
 	public int colNumber = 0;
 	public int totalCells = 4;
 	public int fps = 10;
-	Vector2 offset;
 	
 	Vector2 size;
 	
